@@ -1,0 +1,14 @@
+namespace SettingExport.Data
+{
+    /// <summary>
+    /// ファイルタイプ
+    /// </summary>
+    public enum FileType
+    {
+        // ファイル
+        File,
+
+        // ディレクトリ
+        Directory,
+    }
+}
