@@ -47,7 +47,7 @@ namespace SettingExport.View
             dlg.InitialDirectory = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
             // Assumes this view sits inside a MainWindow. Any other host makes the cast null and
             // the Handle access throw.
-            if (dlg.ShowDialog((GetWindow(this) as MainWindow).Handle))
+            if (dlg.ShowDialog((Window.GetWindow(this) as MainWindow).Handle))
             {
                 // If no case below assigns a result, the user sees the generic failure message.
                 ExportResult result = ExportResult.Error;
