@@ -32,8 +32,14 @@ namespace SettingExport.Tests
             foreach (var setting in _catalogue)
             {
                 var path = SourcePath(setting);
-                if (File.Exists(path)) File.Delete(path);
-                if (Directory.Exists(path)) Directory.Delete(path, true);
+                if (File.Exists(path))
+                {
+                    File.Delete(path);
+                }
+                if (Directory.Exists(path))
+                {
+                    Directory.Delete(path, true);
+                }
             }
             foreach (var root in _createdRoots.Where(Directory.Exists))
             {
@@ -66,12 +72,18 @@ namespace SettingExport.Tests
             {
                 var path = SourcePath(setting);
                 var root = Path.Combine(RootPath(setting), setting.SettingRelativePath.Split('\\')[0]);
-                if (!Directory.Exists(root) && !_createdRoots.Contains(root)) _createdRoots.Add(root);
+                if (!Directory.Exists(root) && !_createdRoots.Contains(root))
+                {
+                    _createdRoots.Add(root);
+                }
 
                 if (setting.FileType == FileType.Directory)
                 {
                     Directory.CreateDirectory(path);
-                    if (!emptyFolders) File.WriteAllText(Path.Combine(path, "a.txt"), "a");
+                    if (!emptyFolders)
+                    {
+                        File.WriteAllText(Path.Combine(path, "a.txt"), "a");
+                    }
                     continue;
                 }
                 Directory.CreateDirectory(Path.GetDirectoryName(path));
