@@ -164,7 +164,7 @@ namespace SettingExport.Data
                 outputData += "If not exist \"" + dirPath + "\" mkdir \"" + dirPath + "\"" + Environment.NewLine;
                 // Example: CommonSetting.xml gives copy "Output\Host\User\CommonSetting.xml"
                 // "%PROGRAMDATA%\QualaTo\xSync Classroom\Host\Settings\CommonSetting.xml" /Y.
-                outputData += string.Format("copy \"" + GetExportRelativePath() + "\" \"" + GetSetttingEnvironmentPath() + "\" /Y");
+                outputData += string.Format("copy \"{0}\" \"{1}\" /Y", GetExportRelativePath(), GetSetttingEnvironmentPath());
                 outputData += Environment.NewLine;
             }
 
@@ -173,7 +173,7 @@ namespace SettingExport.Data
             {
                 // The trailing backslash marks the target as a folder, and /E /I /H /R /Y copy
                 // subfolders, hidden files and read-only targets without prompts.
-                outputData += string.Format("xcopy \"" + GetExportRelativePath() + "\" \"" + GetSetttingEnvironmentPath() + "\\\" /E /I /H /R /Y");
+                outputData += string.Format("xcopy \"{0}\" \"{1}\\\" /E /I /H /R /Y", GetExportRelativePath(), GetSetttingEnvironmentPath());
                 outputData += Environment.NewLine;
             }
 
