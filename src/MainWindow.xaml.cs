@@ -11,8 +11,7 @@ namespace SettingExport
             get
             {
                 // Handle is zero until the window's native handle exists.
-                var helper = new WindowInteropHelper(this);
-                return helper.Handle;
+                return new WindowInteropHelper(this).Handle;
             }
         }
 

@@ -20,8 +20,7 @@ namespace SettingExport.Utility.FileIO
                 var settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
                 using (XmlReader reader = XmlReader.Create(stream, settings))
                 {
-                    object obj = serializer.Deserialize(reader);
-                    return (T)obj;
+                    return (T)serializer.Deserialize(reader);
                 }
             }
             catch (Exception)
