@@ -678,7 +678,7 @@ namespace SettingExport.Data
                 xmlDocument.Load(xmlPath);
 
                 // PC管理画面の端末情報をコピー機能使用時、端末一覧の情報が作り直しされる
-                var xmlDocumentLocal = xmlDocument.SelectSingleNode("/AdminSettingModel");
+                var xmlNodeRoot = xmlDocument.SelectSingleNode("/AdminSettingModel");
 
                 var xmlNodeGUIDUUID = xmlDocument.SelectSingleNode("/AdminSettingModel/GuidOfUUID");
                 var xmlNodeGUIDRandom = xmlDocument.SelectSingleNode("/AdminSettingModel/GuidOfRandam");
@@ -686,11 +686,11 @@ namespace SettingExport.Data
                 {
                     xmlNodeGUIDUUID.InnerText = "";
 
-                    if (xmlDocumentLocal != null)
+                    if (xmlNodeRoot != null)
                     {
                         // RemoveChild works only on direct children; the XPath above picks direct
                         // children of the root, so this holds.
-                        xmlDocumentLocal.RemoveChild(xmlNodeGUIDUUID);
+                        xmlNodeRoot.RemoveChild(xmlNodeGUIDUUID);
                     }
                 }
 
@@ -698,9 +698,9 @@ namespace SettingExport.Data
                 {
                     xmlNodeGUIDRandom.InnerText = "";
 
-                    if (xmlDocumentLocal != null)
+                    if (xmlNodeRoot != null)
                     {
-                        xmlDocumentLocal.RemoveChild(xmlNodeGUIDRandom);
+                        xmlNodeRoot.RemoveChild(xmlNodeGUIDRandom);
                     }
                 }
 

@@ -110,10 +110,10 @@ namespace SettingExport.Data
 
                     // DirectoryInfo on the file path gives its parent folder, which must exist
                     // before File.Copy; the copy overwrites any earlier export.
-                    var fullPath = new System.IO.DirectoryInfo(outputFilePath).Parent;
-                    if (fullPath.Exists == false)
+                    var outputFileDir = new System.IO.DirectoryInfo(outputFilePath).Parent;
+                    if (outputFileDir.Exists == false)
                     {
-                        fullPath.Create();
+                        outputFileDir.Create();
                     }
 
                     System.IO.File.Copy(GetSettingFilePath(), outputFilePath, true);
